@@ -353,6 +353,7 @@ public class GamePlayUiController : MonoBehaviour
 
     public void ShowMissileCount(int amount)
     {
+        missileText.text = "" + amount;
     }
 
     public void ChangeWeaponStatus(bool isMG)

@@ -468,7 +468,7 @@ public class LevelOrganiser : MonoBehaviour {
             {
                 enemiesPulling = GameController.Instance.enemiesPulling;
             }
-            randomvalue = enemiesPulling.GetAvaiableHumvee();
+            randomvalue = enemiesPulling.GetAvaiableHeliIndex();
             EnemyMeta tempEnemyMeta = HeliParams.wavesMeta[randomvalue];
             print("heli is : " + HeliParams.wavesMeta[randomvalue]);
             Transform tempTransform = tempEnemyMeta.enemyTransform;

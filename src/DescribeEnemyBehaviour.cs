@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class DescribeEnemyBehaviour : MonoBehaviour
+{
+    public bool isAlerted;
+
+    public void AlertEnemy()
+    {
+        isAlerted = true;
+    }
+}

@@ -1,0 +1,5 @@
+public enum Guns
+{
+    MG,
+    RL
+}

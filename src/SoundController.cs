@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class SoundController : MonoBehaviour
+{
+    public AudioSource storeProductSound;
+
+    public void PlayStoreProduct()
+    {
+        storeProductSound.Play();
+    }
+}
