@@ -71,13 +71,13 @@ public static class Program
                 object[] values;
                 try
                 {
-                    values = parameters.Select((parameter, index) => Convert(arguments[index].Trim(), parameter.ParameterType)).ToArray();
+                    values = parameters.Select((parameter, index) => index >= arguments.Length && parameter.HasDefaultValue ? parameter.DefaultValue : Convert(arguments[index].Trim(), parameter.ParameterType)).ToArray();
                 }
                 catch (Exception exception) when (exception is FormatException || exception is IndexOutOfRangeException)
                 {
                     continue;
                 }
-                if (values.Length != arguments.Length)
+                if (arguments.Length > values.Length)
                 {
                     continue;
                 }

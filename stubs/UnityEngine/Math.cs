@@ -99,7 +99,7 @@ namespace UnityEngine
 
     public static class Random
     {
-        static System.Random generator = new System.Random();
+        static readonly System.Random generator = new System.Random();
 
         /// <summary>
         /// A whole number from min up to, but not including, max.
@@ -107,11 +107,6 @@ namespace UnityEngine
         public static int Range(int min, int max)
         {
             return generator.Next(min, max);
-        }
-
-        public static void InitState(int seed)
-        {
-            generator = new System.Random(seed);
         }
     }
 }
