@@ -120,8 +120,7 @@ public static class Scenes
     }
 
     /// <summary>
-    /// One initial and one wave meta for each vehicle, since the pool hands out an index per
-    /// vehicle over the level.
+    /// One initial and one wave meta for each vehicle.
     /// </summary>
     static void Vehicles(LevelOrganiser level, weaponVehicle vehicles, string kind, Type controller, int count, float speed)
     {

@@ -90,11 +90,11 @@ public class LevelOrganiser : MonoBehaviour {
         // heli is destroyed.
         tankFillIndex = new List<bool>();
         HeliFillIndex = new List<bool>();
-        for (int counter = 0; counter < tankParams.wavesMeta.Count; counter++)
+        for (int counter = 0; tankParams != null && counter < tankParams.wavesMeta.Count; counter++)
         {
             tankFillIndex.Add(false);
         }
-        for (int counter = 0; counter < HeliParams.wavesMeta.Count; counter++)
+        for (int counter = 0; HeliParams != null && counter < HeliParams.wavesMeta.Count; counter++)
         {
             HeliFillIndex.Add(false);
         }
@@ -195,8 +195,8 @@ public class LevelOrganiser : MonoBehaviour {
                 tempmeta.Add(tempDataEnemyMeta);
             }
 
-            // Stops early when the level allows no tanks. The pool index selects the meta entry
-            // whose transform, prefab and path are used, and it is stored on the controller.
+            // Stops early when the level allows no tanks. A meta entry is drawn from the copy and
+            // removed, as for the humans; the pool index is stored on the controller.
             for (int counter = 0; counter < tankParams.initialCount; counter++)
             {
                 if (tankParams.enemiesCount <= 0)
@@ -208,18 +208,19 @@ public class LevelOrganiser : MonoBehaviour {
                     enemiesPulling = GameController.Instance.enemiesPulling;
                 }
                 int humveeIndex = enemiesPulling.GetAvaiableHumvee();
-                Transform tempTransform = tempmeta[humveeIndex].enemyTransform;
-                GameObject enemyObj = Instantiate(tempmeta[humveeIndex].prefab) as GameObject;
+                int randomvalue = Random.Range(0, tempmeta.Count);
+                Transform tempTransform = tempmeta[randomvalue].enemyTransform;
+                GameObject enemyObj = Instantiate(tempmeta[randomvalue].prefab) as GameObject;
                 enemyObj.transform.position = tempTransform.position;
                 enemyObj.transform.eulerAngles = tempTransform.eulerAngles;
                 SWS.splineMove splinescript = enemyObj.GetComponent<SWS.splineMove>();
-                splinescript.pathContainer = tempmeta[humveeIndex].path;
+                splinescript.pathContainer = tempmeta[randomvalue].path;
                 // Tanks move at a fixed 2.5; helicopters take their speed from their meta entry.
                 splinescript.speed = 2.5f;
                 humvee_controller hum_con = enemyObj.GetComponent<humvee_controller>();
                 hum_con.index = humveeIndex;
 
-                tempmeta.RemoveAt(humveeIndex);
+                tempmeta.RemoveAt(randomvalue);
                 yield return new WaitForSeconds(0.15f);
             }
         }
@@ -247,19 +248,20 @@ public class LevelOrganiser : MonoBehaviour {
                     enemiesPulling = GameController.Instance.enemiesPulling;
                 }
                 int heliIndex = enemiesPulling.GetAvaiableHeliIndex();
+                int randomvalue = Random.Range(0, tempmeta.Count);
                 print(" val is : " + heliIndex + "initialize positions " + heliIndex);
-                Transform tempTransform = tempmeta[heliIndex].enemyTransform;
-                GameObject enemyObj = Instantiate(tempmeta[heliIndex].prefab) as GameObject;
+                Transform tempTransform = tempmeta[randomvalue].enemyTransform;
+                GameObject enemyObj = Instantiate(tempmeta[randomvalue].prefab) as GameObject;
                 enemyObj.transform.position = tempTransform.position;
                 enemyObj.transform.eulerAngles = tempTransform.eulerAngles;
                 SWS.splineMove splinescript = enemyObj.GetComponent<SWS.splineMove>();
-                splinescript.pathContainer = tempmeta[heliIndex].path;
-                splinescript.speed = tempmeta[heliIndex].speed;
+                splinescript.pathContainer = tempmeta[randomvalue].path;
+                splinescript.speed = tempmeta[randomvalue].speed;
                 heli_controller heli_con = enemyObj.GetComponent<heli_controller>();
                 heli_con.index = heliIndex;
 
                 //This is for Heli movement 
-                tempmeta.RemoveAt(heliIndex);
+                tempmeta.RemoveAt(randomvalue);
                 yield return new WaitForSeconds(0.15f);
             }
         }
@@ -374,13 +376,14 @@ public class LevelOrganiser : MonoBehaviour {
             }
             int randomvalue = 0;
 
-            randomvalue = Random.Range(0, tankParams.wavesMeta.Count - 1);
+            randomvalue = Random.Range(0, tankParams.wavesMeta.Count);
             int CheckCount = 0;
             // CheckCount limits the search to Count + 1 draws, so a full set of flags cannot spin
             // forever.
+            IsFillTank = true;
             while (IsFillTank)
             {
-                randomvalue = Random.Range(0, tankParams.wavesMeta.Count - 1);
+                randomvalue = Random.Range(0, tankParams.wavesMeta.Count);
                 if (tankFillIndex[randomvalue] == false)
                 {
                     tankFillIndex[randomvalue] = true;
@@ -398,9 +401,9 @@ public class LevelOrganiser : MonoBehaviour {
                 enemiesPulling = GameController.Instance.enemiesPulling;
             }
 
-            // The value drawn above is replaced here, so the pool decides which wavesMeta entry
-            // spawns.
-            randomvalue = enemiesPulling.GetAvaiableHumvee();
+            // The pool's index is not used here: the slot drawn above picks the wavesMeta entry and
+            // is the one that FreeIndex frees.
+            enemiesPulling.GetAvaiableHumvee();
 
             EnemyMeta tempEnemyMeta = tankParams.wavesMeta[randomvalue];
 
@@ -445,12 +448,13 @@ public class LevelOrganiser : MonoBehaviour {
             }
             //make sure check for the enemies in Heli 
             int randomvalue = 0;
-            randomvalue = Random.Range(0, HeliParams.wavesMeta.Count - 1);
+            randomvalue = Random.Range(0, HeliParams.wavesMeta.Count);
             int CheckCount = 0;
 
+            IsFillHeli = true;
             while (IsFillHeli)
             {
-                randomvalue = Random.Range(0, HeliParams.wavesMeta.Count - 1);
+                randomvalue = Random.Range(0, HeliParams.wavesMeta.Count);
                 if (HeliFillIndex[randomvalue] == false)
                 {
                     HeliFillIndex[randomvalue] = true;
@@ -468,7 +472,7 @@ public class LevelOrganiser : MonoBehaviour {
             {
                 enemiesPulling = GameController.Instance.enemiesPulling;
             }
-            randomvalue = enemiesPulling.GetAvaiableHeliIndex();
+            enemiesPulling.GetAvaiableHeliIndex();
             EnemyMeta tempEnemyMeta = HeliParams.wavesMeta[randomvalue];
             print("heli is : " + HeliParams.wavesMeta[randomvalue]);
             Transform tempTransform = tempEnemyMeta.enemyTransform;

@@ -1,12 +1,13 @@
+using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
 public class LevelTests
 {
-    static LevelOrganiser Started()
+    static LevelOrganiser Started(Action<LevelOrganiser> beforeStart = null)
     {
-        Play.City().TapToPlay();
+        Play.City(game => beforeStart?.Invoke(game.missionHandler.missionArray[0].levelsArray[0])).TapToPlay();
         Engine.Step(1.5f);
         return GameController.Instance.currentLevel;
     }
@@ -38,6 +39,15 @@ public class LevelTests
     }
 
     [Fact]
+    public void ALevelWithoutTankParamsStillGetsItsHeliSlots()
+    {
+        Started(first => first.tankParams = null);
+        LevelOrganiser level = GameController.Instance.currentLevel;
+        Assert.Equal((12 - 2, 0), (level.totalhumanEnemies, level.tankFillIndex.Count));
+        Assert.Equal(new[] { false, false }, level.HeliFillIndex);
+    }
+
+    [Fact]
     public void TapToPlayRunsTimeAndSpawnsTheFirstWaveOnItsPaths()
     {
         GamePlayUiController hud = Play.City();
@@ -50,9 +60,23 @@ public class LevelTests
         Assert.Equal(3, Play.InPlay("enemy").Count(enemy => enemy.GetComponent<DescribeEnemyBehaviour>().isAlerted));
         SWS.splineMove tank = Play.Spawned<SWS.splineMove>("tank").Single();
         SWS.splineMove heli = Play.Spawned<SWS.splineMove>("heli").Single();
-        Assert.Equal((2.5f, level.tankParams.initialMeta[0].path, 0), (tank.speed, tank.pathContainer, tank.GetComponent<humvee_controller>().index));
-        Assert.Equal((6f, level.HeliParams.initialMeta[0].path, 0), (heli.speed, heli.pathContainer, heli.GetComponent<heli_controller>().index));
-        Assert.NotEqual(level.tankParams.initialMeta[0].enemyTransform.position, tank.transform.position);
+        Assert.Equal((2.5f, 0), (tank.speed, tank.GetComponent<humvee_controller>().index));
+        Assert.Equal((6f, 0), (heli.speed, heli.GetComponent<heli_controller>().index));
+        Assert.Contains(tank.pathContainer, level.tankParams.initialMeta.Select(meta => meta.path));
+        Assert.Contains(heli.pathContainer, level.HeliParams.initialMeta.Select(meta => meta.path));
+        Assert.NotEqual(tank.pathContainer.waypoints[0].position, tank.transform.position);
+    }
+
+    [Fact]
+    public void EveryInitialVehicleTakesADifferentMetaOfItsKind()
+    {
+        LevelOrganiser level = Started(first =>
+        {
+            first.tankParams.initialCount = first.tankParams.initialMeta.Count;
+            first.HeliParams.initialCount = first.HeliParams.initialMeta.Count;
+        });
+        Assert.Equal(level.tankParams.initialMeta.Select(meta => meta.path).ToHashSet(), Play.Spawned<SWS.splineMove>("tank").Select(tank => tank.pathContainer).ToHashSet());
+        Assert.Equal(level.HeliParams.initialMeta.Select(meta => meta.path).ToHashSet(), Play.Spawned<SWS.splineMove>("heli").Select(heli => heli.pathContainer).ToHashSet());
     }
 
     [Fact]
@@ -71,23 +95,32 @@ public class LevelTests
     }
 
     [Fact]
-    public void VehicleWavesAreCappedAndEachKindTakesItsOwnIndexAndPath()
+    public void VehicleWavesAreCappedAndEachVehicleHoldsTheSlotItMarkedAndItsPath()
     {
-        LevelOrganiser level = Started();
+        LevelOrganiser level = Started(first =>
+        {
+            first.tankParams.enemiesCount++;
+            first.HeliParams.enemiesCount++;
+        });
         level.StartCoroutine(level.generateTankWave(0));
         Engine.Step(1);
         level.StartCoroutine(level.generateTankWave(1));
         level.StartCoroutine(level.generateHeliWave(0));
         level.StartCoroutine(level.generateHeliWave(1));
         Engine.Step(1);
-        SWS.splineMove[] tanks = Play.Spawned<SWS.splineMove>("tank");
-        SWS.splineMove[] helis = Play.Spawned<SWS.splineMove>("heli");
-        Assert.Equal(new[] { 0, 1, 2 }, tanks.Select(tank => tank.GetComponent<humvee_controller>().index));
-        Assert.Equal(new[] { 0, 1 }, helis.Select(heli => heli.GetComponent<heli_controller>().index));
-        Assert.Equal(level.tankParams.wavesMeta[2].path, tanks[2].pathContainer);
-        Assert.Equal(level.HeliParams.wavesMeta[1].path, helis[1].pathContainer);
-        level.FreeIndex(level.tankFillIndex.IndexOf(true), 1);
-        level.FreeIndex(level.HeliFillIndex.IndexOf(true), 2);
+        humvee_controller[] tanks = Play.Spawned<humvee_controller>("tank").Skip(1).ToArray();
+        heli_controller[] helis = Play.Spawned<heli_controller>("heli").Skip(1).ToArray();
+        Assert.Equal((3, 2), (tanks.Length, helis.Length));
+        Assert.All(tanks, tank => Assert.Equal((true, level.tankParams.wavesMeta[tank.index].path), (level.tankFillIndex[tank.index], tank.GetComponent<SWS.splineMove>().pathContainer)));
+        Assert.All(helis, heli => Assert.Equal((true, level.HeliParams.wavesMeta[heli.index].path), (level.HeliFillIndex[heli.index], heli.GetComponent<SWS.splineMove>().pathContainer)));
+        foreach (humvee_controller tank in tanks)
+        {
+            level.FreeIndex(tank.index, 1);
+        }
+        foreach (heli_controller heli in helis)
+        {
+            level.FreeIndex(heli.index, 2);
+        }
         Assert.DoesNotContain(true, level.tankFillIndex.Concat(level.HeliFillIndex));
     }
 
