@@ -401,10 +401,7 @@ public class LevelOrganiser : MonoBehaviour {
                 enemiesPulling = GameController.Instance.enemiesPulling;
             }
 
-            // The pool's index is not used here: the slot drawn above picks the wavesMeta entry and
-            // is the one that FreeIndex frees.
-            enemiesPulling.GetAvaiableHumvee();
-
+            // The slot drawn above picks the wavesMeta entry and is the one that FreeIndex frees.
             EnemyMeta tempEnemyMeta = tankParams.wavesMeta[randomvalue];
 
             Transform tempTransform = tempEnemyMeta.enemyTransform;
@@ -472,7 +469,6 @@ public class LevelOrganiser : MonoBehaviour {
             {
                 enemiesPulling = GameController.Instance.enemiesPulling;
             }
-            enemiesPulling.GetAvaiableHeliIndex();
             EnemyMeta tempEnemyMeta = HeliParams.wavesMeta[randomvalue];
             print("heli is : " + HeliParams.wavesMeta[randomvalue]);
             Transform tempTransform = tempEnemyMeta.enemyTransform;
