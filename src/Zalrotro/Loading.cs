@@ -12,14 +12,9 @@ namespace Zalrotro
 		public Image LoadingFiller;
 		public bool ShowAds;
 
-		public Loading()
-		{
-			
-		}
-
 		public void LoadScene(string SceneName)
 		{
-			ShowAds = (SceneName == "Env 1 city")? true : false;
+			ShowAds = SceneName == "Env 1 city";
 			asynchOperation = SceneManager.LoadSceneAsync(SceneName);
 		}
 
@@ -27,7 +22,7 @@ namespace Zalrotro
 		{
 			// Compares the scene file name without folder or extension, so loading by index sets
 			// ShowAds the same way as loading by name.
-			ShowAds = System.IO.Path.GetFileNameWithoutExtension(SceneUtility.GetScenePathByBuildIndex(SceneIndex)) == "Env 1 city"? true : false; ;
+			ShowAds = System.IO.Path.GetFileNameWithoutExtension(SceneUtility.GetScenePathByBuildIndex(SceneIndex)) == "Env 1 city";
 			asynchOperation = SceneManager.LoadSceneAsync(SceneIndex);
 		}
 
