@@ -479,8 +479,8 @@ public class LevelOrganiser : MonoBehaviour {
             splinescript.pathContainer = tempEnemyMeta.path;
             splinescript.speed = tempEnemyMeta.speed;
 
-            heli_controller hum_con = enemyObj.GetComponent<heli_controller>();
-            hum_con.index = randomvalue;
+            heli_controller heli_con = enemyObj.GetComponent<heli_controller>();
+            heli_con.index = randomvalue;
 
 
             numbOfHeli++;
