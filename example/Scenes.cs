@@ -133,7 +133,6 @@ public static class Scenes
         for (int counter = 0; counter < 2 * count; counter++)
         {
             EnemyMeta meta = new EnemyMeta();
-            meta.Type = controller == typeof(humvee_controller) ? 1 : 2;
             meta.prefab = prefab;
             meta.speed = speed;
             meta.enemyTransform = Point(level, 10 * counter, 60);

@@ -1,12 +1,11 @@
 using UnityEngine;
 
 /// <summary>
-/// One enemy to spawn: its kind, where it starts, what it is made from and the path it drives.
+/// One enemy to spawn: where it starts, what it is made from and the path it drives.
 /// </summary>
 [System.Serializable]
 public class EnemyMeta
 {
-    public int Type;
     public Transform enemyTransform;
     public GameObject prefab;
     public SWS.PathManager path;
@@ -14,7 +13,6 @@ public class EnemyMeta
 
     public void CopyCOnstructor(EnemyMeta other)
     {
-        Type = other.Type;
         enemyTransform = other.enemyTransform;
         prefab = other.prefab;
         path = other.path;

@@ -177,7 +177,6 @@ public class LevelOrganiser : MonoBehaviour {
                  desEnemyScript.AlertEnemy();
              }
 
-            int tempType = tempmeta[randomvalue].Type;
             tempmeta.RemoveAt(randomvalue);
             // Spawns are spaced 0.15 s apart instead of all in one frame.
             yield return new WaitForSeconds(0.15f);
