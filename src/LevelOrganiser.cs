@@ -373,9 +373,7 @@ public class LevelOrganiser : MonoBehaviour {
             {
                 break;
             }
-            int randomvalue = 0;
-
-            randomvalue = Random.Range(0, tankParams.wavesMeta.Count);
+            int randomvalue = Random.Range(0, tankParams.wavesMeta.Count);
             int CheckCount = 0;
             // CheckCount limits the search to Count + 1 draws, so a full set of flags cannot spin
             // forever.
@@ -443,8 +441,7 @@ public class LevelOrganiser : MonoBehaviour {
                 break;
             }
             //make sure check for the enemies in Heli 
-            int randomvalue = 0;
-            randomvalue = Random.Range(0, HeliParams.wavesMeta.Count);
+            int randomvalue = Random.Range(0, HeliParams.wavesMeta.Count);
             int CheckCount = 0;
 
             IsFillHeli = true;
