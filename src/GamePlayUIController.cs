@@ -45,7 +45,6 @@ public class GamePlayUiController : MonoBehaviour
     private int savedMissile;
     private int totalMissile;
 
-    // new user experience
     public GameObject mgBtn;
     public GameObject rlBtn;
 
@@ -57,7 +56,6 @@ public class GamePlayUiController : MonoBehaviour
     public Text genericTitle;
     public Text genericDesc;
 
-    //new edition
     public Text remainingEnemiesText;
     /// <summary>
     /// Time stays frozen behind the tap-to-play panel until TapToPlay sets it back to 1.
@@ -467,7 +465,6 @@ public class GamePlayUiController : MonoBehaviour
         genericPopUp.SetActive(false);
     }
 
-    //new edition
     public void ShowRemainingEnemies(int current,int total)
     {
         remainingEnemiesText.text = "" + current + "/" + total;
